@@ -98,7 +98,14 @@ public class Finish_Line : MonoBehaviour {
 
 
     void blickWrongText() {
-       
+        // Blinks the warning on and off while it stands, then clears it once.
+        if (wrongMsg != string.Empty) {
+            blickCounter++;
+            notificationMassage.text = blickCounter % 2 == 1 ? wrongMsg : string.Empty;
+        } else if (blickCounter > 0) {
+            blickCounter = 0;
+            notificationMassage.text = string.Empty;
+        }
     }
 
     /// <summary>

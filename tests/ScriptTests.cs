@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -164,5 +165,26 @@ public class ScriptTests {
         Host.Frame(0.25f);
         Host.Frame(0.75f);
         Assert.Equal(80, marker.transform.eulerAngles.y, 2);
+    }
+
+    [Fact]
+    public void WrongWayWarningBlinksUntilTheBikeTurnsBack() {
+        var finishLine = FinishLine();
+        var seen = new List<string>();
+        void Ride(params int[] order) {
+            foreach (var n in order) {
+                Hit(finishLine, Thing(n.ToString(), "wrongpathcheck"));
+            }
+            for (int i = 0; i < 3; i++) {
+                Host.Frame(0.3f);
+                seen.Add(finishLine.notificationMassage.text);
+            }
+        }
+        Ride(5, 4);
+        Ride(5);
+        Ride(54, 1);
+        Ride(54);
+        var on = "Wrong Side..";
+        Assert.Equal(new[] { on, "", on, "", "", "", "", "", "", on, "", on }, seen);
     }
 }
