@@ -21,16 +21,16 @@ public class Set_Check_Point : MonoBehaviour {
 			
 				// With nothing stored yet, the name becomes the first entry, without a leading
 				// comma.
-				checkPoints = gameObject.name;
+				checkPoints = other.gameObject.name;
 				
 			}
-			else if (savedArray.Contains(gameObject.name ) == false) {
+			else if (savedArray.Contains(other.gameObject.name ) == false) {
 				// The name is appended with a comma only when not already listed, so entries stay
 				// unique.
-				checkPoints = checkPoints + "," + gameObject.name;
+				checkPoints = checkPoints + "," + other.gameObject.name;
 			}
 			
-			
+			PlayerPrefs.SetString(key, checkPoints);
 			guitext.text = other.gameObject.name + " Completed";
 		}
 	}

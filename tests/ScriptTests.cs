@@ -187,4 +187,17 @@ public class ScriptTests {
         var on = "Wrong Side..";
         Assert.Equal(new[] { on, "", on, "", "", "", "", "", "", on, "", on }, seen);
     }
+
+    [Fact]
+    public void SetCheckPointRecordsTheCheckPointsName() {
+        var setCheckPoint = new GameObject("Bike").AddComponent<Set_Check_Point>();
+        setCheckPoint.guitext = new GameObject("Text").AddComponent<GUIText>();
+        var a = Thing("A", "CheckPoint");
+        Hit(setCheckPoint, a);
+        Hit(setCheckPoint, Thing("B", "CheckPoint"));
+        Hit(setCheckPoint, a);
+        Hit(setCheckPoint, Thing("C"));
+        Assert.Equal("A,B", PlayerPrefs.GetString("Check_Point"));
+        Assert.Equal("A Completed", setCheckPoint.guitext.text);
+    }
 }
