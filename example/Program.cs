@@ -63,10 +63,12 @@ Run("on the bridge");
 bridge.SendMessage("OnTriggerExit", bikeCollider);
 Run("off the bridge");
 foreach (var (step, other) in new[] { ("through Start", start), ("CheckPoint A", a), ("CheckPoint B", b), ("CheckPoint A again", a),
-        ("marker 1", markers[1]), ("marker 2", markers[2]), ("marker 3", markers[3]), ("marker 2, backwards", markers[2]) }) {
+        ("marker 1", markers[1]), ("marker 2", markers[2]), ("marker 3", markers[3]) }) {
     Hit(other);
     Run(step);
 }
+Hit(markers[2]);
+Run("marker 2, backwards", 0.3f);
 Run("0.3 s later", 0.3f);
 Hit(markers[3]);
 Run("marker 3, forward again", 0.3f);
