@@ -16,7 +16,7 @@ public class GameControllerScript : MonoBehaviour {
 
     void Update() {
         arrowObj.transform.LookAt(currentEndPoint.position);
-       arrowObj.transform.Rotate(new Vector3(15f + arrowObj.transform.rotation.x, 180f + arrowObj.transform.rotation.y,  arrowObj.transform.rotation.z));
+       arrowObj.transform.Rotate(new Vector3(15f, 180f, 0f));
 
     }
 
