@@ -47,7 +47,7 @@ void Run(string step, float seconds = 0.1f) {
     var goal = Array.Find(controller.endPoints, g => g.activeSelf);
     Console.WriteLine($"{step}: forward={Bike_Selection_button_Script.forward} reverse={Bike_Selection_button_Script.reverse}"
         + $" bridge={BridgeCollider.collided} notification='{finishLine.notificationMassage.text}' guitext='{setCheckPoint.guitext.text}'"
-        + $"\n    Check_Point='{PlayerPrefs.GetString("Check_Point")}' start='{PlayerPrefs.GetString("start")}' time={PlayerPrefs.GetInt("time", 0)}"
+        + $"\n    Check_Point='{PlayerPrefs.GetString("Check_Point")}' start='{PlayerPrefs.GetString("start")}' time={PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0)}"
         + $" totTime={LapTimer.totTime} isTimeUp={LapTimer.isTimeUp} isLevelComp={LapTimer.isLevelComp} isLevelFailed={LapTimer.isLevelFailed} timeScale={Time.timeScale}"
         + $" goal='{goal.name}' arrow={controller.arrowObj.transform.eulerAngles.y:0} marker={goal.transform.eulerAngles.y:0}");
 }

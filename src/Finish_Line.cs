@@ -33,11 +33,11 @@ public class Finish_Line : MonoBehaviour {
             string check_Points = PlayerPrefs.GetString(key);
             string[] arryy_Points = check_Points.Split(',');
             System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
-            int level_taken_time = PlayerPrefs.GetInt("time", 0);
+            int level_taken_time = PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0);
             // Best time: saved when none is stored yet (0) or this run is equal or faster. For
             // example, with 90 stored, a run of 85 saves 85.
             if (LapTimer.totTime <= level_taken_time || level_taken_time == 0) {
-                PlayerPrefs.SetInt("time", LapTimer.totTime);
+                PlayerPrefs.SetInt("time" + LapTimer.currentLevel, LapTimer.totTime);
             }
             LapTimer.isTimeUp = true;
             LapTimer.isLevelComp = true;   
@@ -121,9 +121,9 @@ public class Finish_Line : MonoBehaviour {
             string check_Points = PlayerPrefs.GetString(key);
             string[] arryy_Points = check_Points.Split(',');
             System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
-            int level_taken_time = PlayerPrefs.GetInt("time", 0);
+            int level_taken_time = PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0);
             if (LapTimer.totTime <= level_taken_time || level_taken_time == 0) {
-                PlayerPrefs.SetInt("time", LapTimer.totTime);
+                PlayerPrefs.SetInt("time" + LapTimer.currentLevel, LapTimer.totTime);
             }
             LapTimer.isTimeUp = true;
             LapTimer.isLevelComp = true;

@@ -122,7 +122,7 @@ public class ScriptTests {
     [InlineData(5, 3)]
     public void FinishKeepsTheBestTimeAndStopsTheClock(int stored, int saved) {
         if (stored > 0) {
-            PlayerPrefs.SetInt("time", stored);
+            PlayerPrefs.SetInt("time" + LapTimer.currentLevel, stored);
         }
         var finishLine = FinishLine();
         finishLine.gameObject.AddComponent<LapTimer>();
@@ -131,7 +131,7 @@ public class ScriptTests {
         }
         Assert.Equal(3, LapTimer.totTime);
         Hit(finishLine, Thing("Finish", "Finish"));
-        Assert.Equal(saved, PlayerPrefs.GetInt("time", 0));
+        Assert.Equal(saved, PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0));
         Assert.True(LapTimer.isTimeUp && LapTimer.isLevelComp);
         Host.Frame(2f);
         Assert.Equal(3, LapTimer.totTime);
