@@ -30,9 +30,6 @@ public class Finish_Line : MonoBehaviour {
             PlayerPrefs.SetString("start", "1");
         }
         if (other.gameObject.tag == "Finish") {
-            string check_Points = PlayerPrefs.GetString(key);
-            string[] arryy_Points = check_Points.Split(',');
-            System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
             int level_taken_time = PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0);
             // Best time: saved when none is stored yet (0) or this run is equal or faster. For
             // example, with 90 stored, a run of 85 saves 85.
@@ -47,7 +44,7 @@ public class Finish_Line : MonoBehaviour {
         if (other.gameObject.tag == "CheckPoint") {
             string check_Points = PlayerPrefs.GetString(key);            
             string[] arryy_Points = check_Points.Split(',');
-            System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
+            ArrayList check_Point_List = new ArrayList(arryy_Points);
             // Split on an empty string yields one empty element, so the first name is assigned
             // directly to avoid a leading comma.
             if (check_Points == string.Empty || check_Points == null) {
@@ -118,9 +115,6 @@ public class Finish_Line : MonoBehaviour {
         }
       
         if (col.gameObject.tag == "Finish") {
-            string check_Points = PlayerPrefs.GetString(key);
-            string[] arryy_Points = check_Points.Split(',');
-            System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
             int level_taken_time = PlayerPrefs.GetInt("time" + LapTimer.currentLevel, 0);
             if (LapTimer.totTime <= level_taken_time || level_taken_time == 0) {
                 PlayerPrefs.SetInt("time" + LapTimer.currentLevel, LapTimer.totTime);
@@ -133,7 +127,7 @@ public class Finish_Line : MonoBehaviour {
         if (col.gameObject.tag == "CheckPoint") {
             string check_Points = PlayerPrefs.GetString(key);
             string[] arryy_Points = check_Points.Split(',');
-            System.Collections.ArrayList check_Point_List = new System.Collections.ArrayList(arryy_Points);
+            ArrayList check_Point_List = new ArrayList(arryy_Points);
             if (check_Points == string.Empty || check_Points == null) {
                 check_Points = col.gameObject.name;
             } else if(!check_Point_List.Contains(col.gameObject.name)) {
