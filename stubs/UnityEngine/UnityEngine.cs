@@ -23,10 +23,6 @@ public struct Vector3 {
     public static Vector3 operator *(Vector3 v, float f) => new Vector3(v.x * f, v.y * f, v.z * f);
 }
 
-public struct Quaternion {
-    public float x, y, z, w;
-}
-
 public struct Rect {
     public float x, y, width, height;
     public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
@@ -74,10 +70,8 @@ public class Texture2D {
 
 public class Transform : Component {
     public Vector3 position;
-    public Quaternion rotation = new Quaternion { w = 1 };
+    N.Quaternion rotation = N.Quaternion.Identity;
 
-    static N.Quaternion Q(Quaternion q) => new N.Quaternion(q.x, q.y, q.z, q.w);
-    static Quaternion U(N.Quaternion q) => new Quaternion { x = q.X, y = q.Y, z = q.Z, w = q.W };
     static float Rad(float degrees) => degrees * MathF.PI / 180;
     static float Deg(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
 
@@ -86,10 +80,9 @@ public class Transform : Component {
 
     public Vector3 eulerAngles {
         get {
-            var q = Q(rotation);
-            var f = N.Vector3.Transform(N.Vector3.UnitZ, q);
-            var r = N.Vector3.Transform(N.Vector3.UnitX, q);
-            var u = N.Vector3.Transform(N.Vector3.UnitY, q);
+            var f = N.Vector3.Transform(N.Vector3.UnitZ, rotation);
+            var r = N.Vector3.Transform(N.Vector3.UnitX, rotation);
+            var u = N.Vector3.Transform(N.Vector3.UnitY, rotation);
             return new Vector3(Deg(Math.Asin(Math.Clamp(-f.Y, -1, 1))), Deg(Math.Atan2(f.X, f.Z)), Deg(Math.Atan2(r.Y, u.Y)));
         }
     }
@@ -97,12 +90,12 @@ public class Transform : Component {
     /// <summary>Turns the forward axis (z) towards the point, with y up.</summary>
     public void LookAt(Vector3 target) {
         float dx = target.x - position.x, dy = target.y - position.y, dz = target.z - position.z;
-        rotation = U(Euler(Deg(Math.Atan2(-dy, Math.Sqrt(dx * dx + dz * dz))), Deg(Math.Atan2(dx, dz)), 0));
+        rotation = Euler(Deg(Math.Atan2(-dy, Math.Sqrt(dx * dx + dz * dz))), Deg(Math.Atan2(dx, dz)), 0);
     }
 
     /// <summary>Rotates about the object's own axes.</summary>
     public void Rotate(Vector3 eulers) {
-        rotation = U(Q(rotation) * Euler(eulers.x, eulers.y, eulers.z));
+        rotation = rotation * Euler(eulers.x, eulers.y, eulers.z);
     }
 }
 
